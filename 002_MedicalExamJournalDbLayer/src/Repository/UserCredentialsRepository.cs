@@ -1,0 +1,138 @@
+using MedicalExamJournal.DbLayer.Interfaces;
+using MedicalExamJournal.DbLayer.UnitOfWork;
+using MedicalExamJournal.DomainLayer.ConfigObject;
+using System.Linq;
+
+namespace MedicalExamJournal.DbLayer.Repository
+{
+    /// <summary>
+    /// Repository for login credentials. It reads only rows whose Deleted flag is false and saves
+    /// each change right away through the shared unit of work.
+    /// </summary>
+    public class UserCredentialsRepository : RepositoryBase, IUserCredentialsRepository
+    {
+        public UserCredentialsRepository(IUnitOfWork unitOfWork)
+            : base(unitOfWork)
+        {
+        }
+
+        /// <summary>
+        /// Copies every DTO field, Id included, onto a new entity, marks it Added and saves it at
+        /// once. The returned Id is the value on the entity after the save.
+        /// </summary>
+        public long Create(UserCredentialsDTO userCredentials)
+        {
+            var newUserCredentials = new UserCredentials();
+
+            newUserCredentials.Id = userCredentials.Id;
+            newUserCredentials.Login = userCredentials.Login;
+            newUserCredentials.Salt = userCredentials.Salt;
+            newUserCredentials.Hash = userCredentials.Hash;
+            newUserCredentials.Iterations = userCredentials.Iterations;
+            newUserCredentials.Thumbprint = userCredentials.Thumbprint;
+            newUserCredentials.Deleted = userCredentials.Deleted;
+
+            _unitOfWork.RegisterNew(newUserCredentials);
+            _unitOfWork.SaveChanges();
+
+            return newUserCredentials.Id;
+        }
+
+        /// <summary>
+        /// Soft-deleted rows are skipped. When no live row has this Id, FirstOrDefault yields null
+        /// and the field copy throws a NullReferenceException.
+        /// </summary>
+        public UserCredentialsDTO GetById(long Id)
+        {
+            var testPAV = new UserCredentialsDTO();
+            var returnedUserCredential = Set<UserCredentials>().Where(t => t.Deleted == false).FirstOrDefault(x => x.Id == Id);
+
+            testPAV.Id = returnedUserCredential.Id;
+            testPAV.Login = returnedUserCredential.Login;
+            testPAV.Salt = returnedUserCredential.Salt;
+            testPAV.Hash = returnedUserCredential.Hash;
+            testPAV.Iterations = returnedUserCredential.Iterations;
+            testPAV.Thumbprint = returnedUserCredential.Thumbprint;
+            testPAV.Deleted = returnedUserCredential.Deleted;
+
+            return testPAV;
+        }
+
+
+        /// <summary>
+        /// Returns null when no live row has this login, so callers must check for null before use.
+        /// </summary>
+        public UserCredentialsDTO GetByLogin(string login)
+        {
+            var tool = new UserCredentialsDTO();
+            var returnedRecord = Set<UserCredentials>().Where(t => t.Deleted == false).FirstOrDefault(x => x.Login == login);
+
+            if (returnedRecord == null) { return null; }
+            
+            tool.Id              = returnedRecord.Id;
+            tool.Login           = returnedRecord.Login;
+            tool.Salt            = returnedRecord.Salt;
+            tool.Hash            = returnedRecord.Hash;
+            tool.Iterations      = returnedRecord.Iterations;
+            tool.Thumbprint      = returnedRecord.Thumbprint;
+            tool.Deleted         = returnedRecord.Deleted;
+
+            return tool;
+        }
+
+        /// <summary>
+        /// Unlike GetByLogin, a miss returns an empty DTO rather than null, so callers have to test
+        /// its fields to detect absence.
+        /// </summary>
+        public UserCredentialsDTO GetByThumbprint(string thumbprint)
+        {
+            var userCredentialsDTO = new UserCredentialsDTO();
+            var returnedRecord     = Set<UserCredentials>().Where(t => t.Deleted == false).FirstOrDefault(x => x.Thumbprint == thumbprint);
+
+            if (returnedRecord == null) { return userCredentialsDTO; }
+            
+            userCredentialsDTO.Id              = returnedRecord.Id;
+            userCredentialsDTO.Login           = returnedRecord.Login;
+            userCredentialsDTO.Salt            = returnedRecord.Salt;
+            userCredentialsDTO.Hash            = returnedRecord.Hash;
+            userCredentialsDTO.Iterations      = returnedRecord.Iterations;
+            userCredentialsDTO.Thumbprint      = returnedRecord.Thumbprint;
+            userCredentialsDTO.Deleted         = returnedRecord.Deleted;
+
+            return userCredentialsDTO;
+        }
+
+        /// <summary>
+        /// Only live rows can be updated. A missing or soft-deleted Id gives null and the first
+        /// assignment throws. Because Deleted is copied from the DTO, a true value soft-deletes the
+        /// row here.
+        /// </summary>
+        public void Update(UserCredentialsDTO userCredentials)
+        {
+            var testPAV = Set<UserCredentials>().Where(t => t.Deleted == false).FirstOrDefault(x => x.Id == userCredentials.Id);
+            testPAV.Id = userCredentials.Id;
+            testPAV.Login = userCredentials.Login;
+            testPAV.Salt = userCredentials.Salt;
+            testPAV.Hash = userCredentials.Hash;
+            testPAV.Iterations = userCredentials.Iterations;
+            testPAV.Thumbprint = userCredentials.Thumbprint;
+            testPAV.Deleted = userCredentials.Deleted;
+
+            _unitOfWork.RegisterChanged(testPAV);
+            _unitOfWork.SaveChanges();
+        }
+
+        /// <summary>
+        /// Soft delete: the row stays in the table with Deleted set to true and drops out of every
+        /// lookup above. Deleting an already deleted Id throws, because the lookup returns null.
+        /// </summary>
+        public void Delete(long Id)
+        {
+            var userCredentials = Set<UserCredentials>().Where(t => t.Deleted == false).FirstOrDefault(x => x.Id == Id);
+            userCredentials.Deleted = true;
+
+            _unitOfWork.RegisterChanged(userCredentials);
+            _unitOfWork.SaveChanges();
+        }
+    }
+}
