@@ -347,6 +347,15 @@ namespace MedicalExamJournal.DbLayer.Repository
         }
 
         /// <summary>
+        /// Despite its name this returns the list, not a count: the same employees that
+        /// GetEmployeesByOrganizationIdFiltered gives for these arguments.
+        /// </summary>
+        public List<EmployeesDTO> GetEmployeesByOrganizationIdCountFiltered(long Id, string filter)
+        {
+            return GetEmployeesByOrganizationIdFiltered(Id, filter);
+        }
+
+        /// <summary>
         /// Same name match as the paging methods, but with no paging and a plain filter string. The
         /// filter is trimmed and upper-cased once up front, and a null filter throws before any
         /// query runs.

@@ -1,7 +1,6 @@
 using MedicalExamJournal.DbLayer.Interfaces;
 using MedicalExamJournal.DbLayer.UnitOfWork;
 using MedicalExamJournal.DomainLayer.Tools;
-using MedicalExamJournal.DomainLayer.TypeTools;
 using System;
 using System.Collections.Generic;
 using System.Linq;
