@@ -363,13 +363,13 @@ namespace MedicalExamJournal.DbLayer.Repository
         public List<EmployeesDTO> GetEmployeesByOrganizationIdFiltered(long Id, string filter)
         {
             var filterUpper = filter.Trim().ToUpper();
-            var queryy = this.Set<Employees>()
+            IEnumerable<Employees> queryy = this.Set<Employees>()
                 .OrderBy(x => x.LastName)
                 .ThenBy(x => x.FirstName)
                 .ThenBy(x => x.Patronymic)
                 .Where(x => x.Deleted == false);
 
-            // Assigning to IEnumerable makes this Where and everything after it run in memory. The
+            // Typing queryy as IEnumerable makes this Where and everything after it run in memory. The
             // database sends all live employees, sorted, and the name and organization filters are
             // applied here.
             IEnumerable<Employees> query22 = queryy.Where(x => (x.LastName + " " + x.FirstName + " " + x.Patronymic).ToUpper()
