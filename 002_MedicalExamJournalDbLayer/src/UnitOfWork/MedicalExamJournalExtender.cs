@@ -40,10 +40,23 @@ namespace MedicalExamJournal.DbLayer.UnitOfWork
         }
 
         /// <summary>
-        /// Does nothing, so calling Rollback leaves tracked changes in place.
+        /// Drops the tracked changes that were not saved: added entities are detached, modified and
+        /// deleted ones get their original values back and become unchanged.
         /// </summary>
         public void Rollback()
         {
+            foreach (var entry in ChangeTracker.Entries().ToList())
+            {
+                if (entry.State == EntityState.Added)
+                {
+                    entry.State = EntityState.Detached;
+                }
+                else if (entry.State == EntityState.Modified || entry.State == EntityState.Deleted)
+                {
+                    entry.CurrentValues.SetValues(entry.OriginalValues);
+                    entry.State = EntityState.Unchanged;
+                }
+            }
         }
 
         /// <summary>
