@@ -122,6 +122,9 @@ namespace MedicalExamJournal.Tests
                 var repository = new InspectionRepository(unitOfWork);
 
                 repository.Delete(deleted);
+                // A deleted inspection is neither deleted again nor updated.
+                repository.Delete(deleted);
+                repository.Update(new InspectionDTO { Id = deleted, IdEmployees = employee, IdUsers = doctor, IdCatalogJournals = 1 });
 
                 Assert.Null(repository.GetInspectionById((int)deleted));
                 Assert.Equal(1, repository.GetCount());

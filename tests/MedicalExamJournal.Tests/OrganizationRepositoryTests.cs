@@ -80,6 +80,7 @@ namespace MedicalExamJournal.Tests
                 repository.Delete(second);
 
                 Assert.Null(repository.GetMedOrganizataionById(second));
+                Assert.Equal(2, repository.GetCount());
                 Assert.Equal(2, repository.GetAllMedOrganizations().Count);
             }
         }

@@ -85,6 +85,7 @@ namespace MedicalExamJournal.Tests
                 types.Delete(kitType);
 
                 Assert.Null(types.GetTypeToolById(kitType));
+                Assert.Equal(0, types.GetCount());
                 Assert.Equal(kept, new InspectionRepository(unitOfWork).GetAllInspections().Single().Id);
             }
         }

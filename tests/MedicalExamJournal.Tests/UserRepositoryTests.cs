@@ -42,6 +42,7 @@ namespace MedicalExamJournal.Tests
 
                 Assert.False(users.GetUserById(first).IsDefault);
                 Assert.True(users.GetUserById(second).IsDefault);
+                Assert.Equal(second, users.GetUserDefaultOrFirst().Id);
 
                 var user = users.GetUserById(first);
                 user.IsDefault = true;
@@ -68,6 +69,7 @@ namespace MedicalExamJournal.Tests
                 users.Delete(deleted);
 
                 Assert.Null(users.GetUserById(deleted));
+                Assert.Equal(1, users.GetCount());
                 Assert.Equal(other, users.GetUserDefaultOrFirst().Id);
                 Assert.Equal(kept, new InspectionRepository(unitOfWork).GetAllInspections().Single().Id);
             }

@@ -56,9 +56,12 @@ namespace MedicalExamJournal.DbLayer.Repository
 
         public void Update(CatalogComplaintsDTO _catalogComplaints)
         {
-            // Finds only active rows; an unknown or deleted id leaves query null and the next line
-            // throws.
+            // Finds only active rows; an unknown or deleted id does nothing.
             var query = Set<CatalogComplaints>().Where(x => x.Deleted == false).FirstOrDefault(x => x.Id == _catalogComplaints.Id);
+            if (query == null)
+            {
+                return;
+            }
             query.Id = _catalogComplaints.Id;
             query.Description = _catalogComplaints.Description;
             // Passing Deleted = true soft-deletes the entry through an update, without touching
@@ -70,8 +73,12 @@ namespace MedicalExamJournal.DbLayer.Repository
 
         public void Delete(long id)
         {
-            // Only active rows; a missing or already deleted id gives null and throws below.
+            // Only active rows; a missing or already deleted id does nothing.
             var query = Set<CatalogComplaints>().Where(t => t.Deleted == false).FirstOrDefault(x => x.Id == id);
+            if (query == null)
+            {
+                return;
+            }
             query.Deleted = true;
             // Inspections that used this complaint are soft-deleted too, so none point to a hidden
             // entry. All go in one save.

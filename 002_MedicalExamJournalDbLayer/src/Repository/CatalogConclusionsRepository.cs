@@ -103,9 +103,13 @@ namespace MedicalExamJournal.DbLayer.Repository
         /// <param name="_catalogConclusions"> Класс с необходимыми данными. </param>
         public void Update(CatalogConclusionsDTO _catalogConclusions)
         {
-            // The lookup only matches live records, so an already soft-deleted conclusion cannot
-            // be edited through this method.
+            // The lookup only matches live records, so an already soft-deleted or unknown
+            // conclusion is left as it is.
             var catalogConclusions = Set<CatalogConclusions>().Where(x => x.Deleted == false).FirstOrDefault(x => x.Id == _catalogConclusions.Id);
+            if (catalogConclusions == null)
+            {
+                return;
+            }
 
             catalogConclusions.Id = _catalogConclusions.Id;
             catalogConclusions.Description = _catalogConclusions.Description;
@@ -124,9 +128,13 @@ namespace MedicalExamJournal.DbLayer.Repository
         /// <param name="id"> Идентификатор записи справочника. </param>
         public void Delete(long id)
         {
-            // Only a live conclusion is looked up, so the same id cannot be deleted twice through
-            // this method.
+            // Only a live conclusion is looked up, so deleting the same id twice does nothing the
+            // second time.
             var catalogConclusions = Set<CatalogConclusions>().Where(t => t.Deleted == false).FirstOrDefault(x => x.Id == id);
+            if (catalogConclusions == null)
+            {
+                return;
+            }
             catalogConclusions.Deleted = true;
 
             // All examinations that reference this conclusion are marked deleted, including ones

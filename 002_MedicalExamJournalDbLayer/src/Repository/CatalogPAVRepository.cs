@@ -89,8 +89,13 @@ namespace MedicalExamJournal.DbLayer.Repository
         /// <param name="_catalogPAV"> Класс с необходимыми данными. </param>
         public void Update(CatalogPAVDTO _catalogPAV)
         {
-            // Only live substances can be found here, so a soft-deleted one cannot be edited.
+            // Only live substances can be found here, so a soft-deleted or unknown one is left as
+            // it is.
             var catalogPAV = Set<CatalogPAV>().Where(x => x.Deleted == false).FirstOrDefault(x => x.Id == _catalogPAV.Id);
+            if (catalogPAV == null)
+            {
+                return;
+            }
 
             catalogPAV.Id = _catalogPAV.Id;
             catalogPAV.Description = _catalogPAV.Description;
@@ -109,8 +114,13 @@ namespace MedicalExamJournal.DbLayer.Repository
         public void Delete(long id)
         {
             // The soft delete touches only the substance itself. No examinations are marked
-            // deleted, unlike conclusions and standard signs.
+            // deleted, unlike conclusions and standard signs. A missing or deleted id does
+            // nothing.
             var catalogPAV = Set<CatalogPAV>().Where(t => t.Deleted == false).FirstOrDefault(x => x.Id == id);
+            if (catalogPAV == null)
+            {
+                return;
+            }
 
             catalogPAV.Deleted = true;
 

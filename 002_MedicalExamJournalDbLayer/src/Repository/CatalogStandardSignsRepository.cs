@@ -46,8 +46,12 @@ namespace MedicalExamJournal.DbLayer.Repository
         /// <param name="_catalogStandardSigns"> Класс с необходимыми данными. </param>
         public void Update(CatalogStandardSignsDTO _catalogStandardSigns)
         {
-            // Only live signs match, so a soft-deleted sign cannot be edited here.
+            // Only live signs match, so a soft-deleted or unknown sign is left as it is.
             var catalogStandardSigns = Set<CatalogStandardSigns>().Where(x => x.Deleted == false).FirstOrDefault(x => x.Id == _catalogStandardSigns.Id);
+            if (catalogStandardSigns == null)
+            {
+                return;
+            }
 
             catalogStandardSigns.Id = _catalogStandardSigns.Id;
             catalogStandardSigns.Description = _catalogStandardSigns.Description;
@@ -65,8 +69,13 @@ namespace MedicalExamJournal.DbLayer.Repository
         /// <param name="id"> Идентификатор записи справочника. </param>
         public void Delete(long id)
         {
-            // Only a live sign is looked up, so a second delete of the same id finds nothing.
+            // Only a live sign is looked up, so a second delete of the same id finds nothing and
+            // does nothing.
             var catalogStandardSigns = Set<CatalogStandardSigns>().Where(t => t.Deleted == false).FirstOrDefault(x => x.Id == id);
+            if (catalogStandardSigns == null)
+            {
+                return;
+            }
 
             catalogStandardSigns.Deleted = true;
 

@@ -165,9 +165,12 @@ namespace MedicalExamJournal.DbLayer.Repository
 
         public void Update(UsersDTO editUsers)
         {
-            // Precondition: the Id must belong to a non-deleted user; otherwise _user is null and
-            // the first assignment throws.
+            // An unknown or deleted Id does nothing.
             var _user = Set<Users>().Where(t => t.Deleted == false).FirstOrDefault(x => x.Id == editUsers.Id);
+            if (_user == null)
+            {
+                return;
+            }
             _user.LastName = editUsers.LastName;
             _user.FirstName = editUsers.FirstName;
             _user.Patronymic = editUsers.Patronymic;
@@ -224,9 +227,12 @@ namespace MedicalExamJournal.DbLayer.Repository
 
         public void Delete(long id)
         {
-            // Precondition: the Id must belong to a non-deleted user, or user is null and the next
-            // line throws.
+            // An unknown or already deleted Id does nothing.
             var user = Set<Users>().Where(t => t.Deleted == false).FirstOrDefault(x => x.Id == id);
+            if (user == null)
+            {
+                return;
+            }
             user.Deleted = true;
             // Examination records are loaded whether or not they are already deleted, and all of
             // them are marked deleted; the user and its records are saved in one SaveChanges.
@@ -241,12 +247,11 @@ namespace MedicalExamJournal.DbLayer.Repository
         }
 
         /// <summary>
-        /// Counts every user row, deleted ones included, so it can differ from the number of rows
-        /// the paged queries return.
+        /// Counts the non-deleted users, the rows the paged queries return.
         /// </summary>
         public int GetCount()
         {
-            return Set<Users>().Count();
+            return Set<Users>().Count(x => x.Deleted == false);
         }
 
         public IEnumerable<UsersDTO> GetPartOfData(int skip, int limit)
@@ -441,9 +446,9 @@ namespace MedicalExamJournal.DbLayer.Repository
 
         public UsersDTO GetUserDefaultOrFirst()
         {
-            // Returns the first non-deleted user the database gives back, with no ordering
-            // applied; null when there are no users.
-            var result = Set<Users>().Where(x => x.Deleted == false).FirstOrDefault();
+            // Returns the non-deleted default user, else the first non-deleted user the database
+            // gives back; null when there are no users.
+            var result = Set<Users>().Where(x => x.Deleted == false).OrderByDescending(x => x.Default).FirstOrDefault();
             if (result != null)
             {
                 return new UsersDTO()

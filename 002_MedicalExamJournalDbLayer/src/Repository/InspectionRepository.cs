@@ -119,14 +119,18 @@ namespace MedicalExamJournal.DbLayer.Repository
 		}
 
 		/// <summary>
-		/// Only a non-deleted inspection can be updated. Every mapped field is overwritten from the
-		/// DTO, including Id and Deleted.
+		/// Only a non-deleted inspection can be updated; an unknown or deleted id does nothing.
+		/// Every mapped field is overwritten from the DTO, including Id and Deleted.
 		/// </summary>
 		public void Update(InspectionDTO inspection)
 		{
 			var originalInspection = Set<Inspection>()
 				.Where(x => x.Deleted == false)
 				.FirstOrDefault(x => x.Id == inspection.Id);
+			if (originalInspection == null)
+			{
+				return;
+			}
 			MakeInspectionByDTO(ref originalInspection, inspection);
 			_unitOfWork.RegisterChanged(originalInspection);
 			_unitOfWork.SaveChanges();
@@ -134,13 +138,17 @@ namespace MedicalExamJournal.DbLayer.Repository
 
 		/// <summary>
 		/// Soft delete: the row stays and is hidden from every query here through the Deleted flag.
-		/// Deleting an id that is already deleted finds no row.
+		/// Deleting an id that is already deleted finds no row and does nothing.
 		/// </summary>
 		public void Delete(long Id)
 		{
 			var inspection = Set<Inspection>()
 				.Where(t => t.Deleted == false)
 				.FirstOrDefault(x => x.Id == Id);
+			if (inspection == null)
+			{
+				return;
+			}
 
 			inspection.Deleted = true;
 
@@ -415,6 +423,10 @@ namespace MedicalExamJournal.DbLayer.Repository
                 {
                     result.StandardSignDescription = string.Empty;
                 }
+            }
+            else
+            {
+                result.StandardSignDescription = string.Empty;
             }
 			return result;
 		}

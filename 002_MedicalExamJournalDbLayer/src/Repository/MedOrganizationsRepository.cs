@@ -136,11 +136,14 @@ namespace MedicalExamJournal.DbLayer.Repository
 
         public void Update (MedOrganizationsDTO editedMedOrganizationsDTO)
         {
-            // Throws NullReferenceException on the next line if the id is unknown or already
-            // soft-deleted.
+            // An unknown or already soft-deleted id does nothing.
             var resultChanged = Set<MainOrganization>()
                 .Where(t => t.Deleted == false)
                 .FirstOrDefault(x => x.Id == editedMedOrganizationsDTO.Id);
+            if (resultChanged == null)
+            {
+                return;
+            }
 
             resultChanged.Name = editedMedOrganizationsDTO.Name;
             resultChanged.Adress = editedMedOrganizationsDTO.Adress;
@@ -173,23 +176,25 @@ namespace MedicalExamJournal.DbLayer.Repository
 
         public void Delete (long id)
         {
-            // An id that is missing or already deleted yields null and a NullReferenceException on
-            // the next line.
+            // An id that is missing or already deleted does nothing.
             var resultDel = Set<MainOrganization>()
                 .Where(t => t.Deleted == false)
                 .FirstOrDefault(x => x.Id == id);
+            if (resultDel == null)
+            {
+                return;
+            }
             resultDel.Deleted = true;
             _unitOfWork.RegisterChanged(resultDel);
             _unitOfWork.SaveChanges();
         }
 
         /// <summary>
-        /// Counts all rows, deleted ones included, so it can exceed the number of pages
-        /// GetPartOfData returns.
+        /// Counts the non-deleted rows, the ones GetPartOfData pages through.
         /// </summary>
         public int GetCount ()
         {
-            return Set<MainOrganization>().Count();
+            return Set<MainOrganization>().Count(x => x.Deleted == false);
         }
 
         public IEnumerable<MedOrganizationsDTO> GetPartOfData (int skip, int limit)

@@ -43,9 +43,12 @@ namespace MedicalExamJournal.DbLayer.Repository
 
         public void Update(TestPAVDTO TestPAVDTO)
         {
-            // Only a live row is loaded; for a missing or soft-deleted id the lookup gives null
-            // and the assignments below throw.
+            // Only a live row is loaded; a missing or soft-deleted id does nothing.
             TestPav _testPav = Set<TestPav>().Where(x => x.Deleted == false).FirstOrDefault(x => x.Id == TestPAVDTO.Id);
+            if (_testPav == null)
+            {
+                return;
+            }
             _testPav.Id = TestPAVDTO.Id;
             _testPav.Brand = TestPAVDTO.Brand;
             _testPav.ConcetrationActive = TestPAVDTO.ConcetrationActive;
@@ -57,9 +60,12 @@ namespace MedicalExamJournal.DbLayer.Repository
 
         public void Delete(long id)
         {
-            // Deleting an already deleted or unknown id throws here, since the lookup returns
-            // null.
+            // Deleting an already deleted or unknown id does nothing.
             TestPav testPAV = Set<TestPav>().Where(t => t.Deleted == false).FirstOrDefault(x => x.Id == id);
+            if (testPAV == null)
+            {
+                return;
+            }
             testPAV.Deleted = true;
 
             // Inspections are flagged regardless of their own Deleted state; rows with a null

@@ -42,9 +42,13 @@ namespace MedicalExamJournal.DbLayer.Repository
 
         public void Update(ToolsDTO editToolsDTO)
         {
-            // Throws for a missing or soft-deleted id. Deleted is not copied, so Update cannot
+            // A missing or soft-deleted id does nothing. Deleted is not copied, so Update cannot
             // restore or remove a row.
             Tools _tool = Set<Tools>().Where(t => t.Deleted == false).FirstOrDefault(x => x.Id == editToolsDTO.Id);
+            if (_tool == null)
+            {
+                return;
+            }
             _tool.Id = editToolsDTO.Id;
             _tool.Brand = editToolsDTO.Brand;
             _tool.Model = editToolsDTO.Model;
@@ -59,6 +63,10 @@ namespace MedicalExamJournal.DbLayer.Repository
         {
             // Only the device is flagged; no related rows are touched, unlike test kit deletion.
             Tools _tool = Set<Tools>().Where(t => t.Deleted == false).FirstOrDefault(x => x.Id == id);
+            if (_tool == null)
+            {
+                return;
+            }
             _tool.Deleted = true;
             _unitOfWork.RegisterChanged<Tools>(_tool);
             _unitOfWork.SaveChanges();

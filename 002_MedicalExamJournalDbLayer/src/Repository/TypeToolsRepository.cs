@@ -166,9 +166,12 @@ namespace MedicalExamJournal.DbLayer.Repository
         /// <param name="id"></param>
         public void Update(TypeToolsDTO editedTypeToolsDTO, long id)
         {
-            // The id must name an existing undeleted type. Otherwise the lookup gives null and the
-            // next line throws.
+            // An id that names no undeleted type does nothing.
             var editedTypeTool = Set<TypeTools>().Where(t => t.Deleted == false).FirstOrDefault(x => x.Id == id);
+            if (editedTypeTool == null)
+            {
+                return;
+            }
             editedTypeTool.Name = editedTypeToolsDTO.Name;
             editedTypeTool.IsTestPav = editedTypeToolsDTO.IsTestPav;
             _unitOfWork.RegisterChanged(editedTypeTool);
@@ -181,9 +184,13 @@ namespace MedicalExamJournal.DbLayer.Repository
         /// <param name="id"></param>
         public void Delete(long id)
         {
-            // As in Update, the id must name an undeleted type, and deleting the same id twice
-            // throws on the second call.
+            // As in Update, an id that names no undeleted type, such as one deleted before, does
+            // nothing.
             var typeToolToDelete = Set<TypeTools>().Where(t => t.Deleted == false).FirstOrDefault(x => x.Id == id);
+            if (typeToolToDelete == null)
+            {
+                return;
+            }
             typeToolToDelete.Deleted = true;
 
             // Only a type used for reagents cascades to inspections. Other types just get their
@@ -214,9 +221,8 @@ namespace MedicalExamJournal.DbLayer.Repository
         /// </summary>
         public int GetCount()
         {
-            // Counts every row in the table, soft-deleted ones included, unlike the paged and
-            // filtered queries.
-            return Set<TypeTools>().Count();
+            // Counts the undeleted rows, as the paged and filtered queries see them.
+            return Set<TypeTools>().Count(x => x.Deleted == false);
         }
 
         /// <summary>

@@ -39,13 +39,14 @@ namespace MedicalExamJournal.DbLayer.Repository
         }
 
         /// <summary>
-        /// Soft-deleted rows are skipped. When no live row has this Id, FirstOrDefault yields null
-        /// and the field copy throws a NullReferenceException.
+        /// Soft-deleted rows are skipped. When no live row has this Id, the result is null.
         /// </summary>
         public UserCredentialsDTO GetById(long Id)
         {
             var testPAV = new UserCredentialsDTO();
             var returnedUserCredential = Set<UserCredentials>().Where(t => t.Deleted == false).FirstOrDefault(x => x.Id == Id);
+
+            if (returnedUserCredential == null) { return null; }
 
             testPAV.Id = returnedUserCredential.Id;
             testPAV.Login = returnedUserCredential.Login;
@@ -103,13 +104,16 @@ namespace MedicalExamJournal.DbLayer.Repository
         }
 
         /// <summary>
-        /// Only live rows can be updated. A missing or soft-deleted Id gives null and the first
-        /// assignment throws. Because Deleted is copied from the DTO, a true value soft-deletes the
-        /// row here.
+        /// Only live rows can be updated; a missing or soft-deleted Id does nothing. Because Deleted
+        /// is copied from the DTO, a true value soft-deletes the row here.
         /// </summary>
         public void Update(UserCredentialsDTO userCredentials)
         {
             var testPAV = Set<UserCredentials>().Where(t => t.Deleted == false).FirstOrDefault(x => x.Id == userCredentials.Id);
+            if (testPAV == null)
+            {
+                return;
+            }
             testPAV.Id = userCredentials.Id;
             testPAV.Login = userCredentials.Login;
             testPAV.Salt = userCredentials.Salt;
@@ -124,11 +128,16 @@ namespace MedicalExamJournal.DbLayer.Repository
 
         /// <summary>
         /// Soft delete: the row stays in the table with Deleted set to true and drops out of every
-        /// lookup above. Deleting an already deleted Id throws, because the lookup returns null.
+        /// lookup above. Deleting an already deleted Id does nothing, because the lookup finds no
+        /// row.
         /// </summary>
         public void Delete(long Id)
         {
             var userCredentials = Set<UserCredentials>().Where(t => t.Deleted == false).FirstOrDefault(x => x.Id == Id);
+            if (userCredentials == null)
+            {
+                return;
+            }
             userCredentials.Deleted = true;
 
             _unitOfWork.RegisterChanged(userCredentials);
