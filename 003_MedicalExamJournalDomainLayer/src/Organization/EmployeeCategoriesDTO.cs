@@ -53,12 +53,11 @@ namespace MedicalExamJournal.DomainLayer.Organization
 
     /// <summary>
     /// Named entries win first; otherwise WPF ColorConverter parses the text, so "#FF0000" or
-    /// "Orange" both work. Unparsable text gives white, but null throws in ContainsKey before it is
-    /// ever parsed.
+    /// "Orange" both work. Unparsable text, or no text at all, gives white.
     /// </summary>
     public static Color GetColorByName(string predefinedName)
     {
-      if (colorsPredefined.ContainsKey(predefinedName))
+      if (predefinedName != null && colorsPredefined.ContainsKey(predefinedName))
       {
         return colorsPredefined[predefinedName];
       }
