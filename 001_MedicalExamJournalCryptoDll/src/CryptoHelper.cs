@@ -45,6 +45,7 @@ namespace MedicalExamJournal.CryptoDll
 
             // Отображение диалогового окна для выбора сертификата
                 X509Certificate2Collection signingCert = X509Certificate2UI.SelectFromCollection(certificates, "Выбор секретного ключа по сертификату", "Выберите сертификат соответствующий Вашему секретному ключу.", X509SelectionFlag.SingleSelection);
+                store.Close();
 
             // Выход без выбора через кнопку Cancel            
                 if (signingCert.Count == 0)
@@ -103,6 +104,7 @@ namespace MedicalExamJournal.CryptoDll
 
                 // Отображение диалогового окна для выбора сертификата
                 X509Certificate2Collection signingCert = X509Certificate2UI.SelectFromCollection(certificates, "Выбор секретного ключа по сертификату", "Выберите сертификат соответствующий Вашему секретному ключу.", X509SelectionFlag.SingleSelection);
+                store.Close();
 
                 // Выход без выбора через кнопку Cancel            
                 if (signingCert.Count == 0)
@@ -162,7 +164,7 @@ namespace MedicalExamJournal.CryptoDll
             string fileName = filename;
 
             // Unlike the two lookups above, this method has no catch, so failures opening the
-            // store or the file reach the caller.
+            // store or the file, or signing it, reach the caller.
             X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
             store.Open(OpenFlags.OpenExistingOnly);
 
@@ -170,6 +172,7 @@ namespace MedicalExamJournal.CryptoDll
 
             // Отображение диалогового окна для выбора сертификата
             X509Certificate2Collection signingCert = X509Certificate2UI.SelectFromCollection(certificates, "Выбор секретного ключа по сертификату", "Выберите сертификат соответствующий Вашему секретному ключу.", X509SelectionFlag.SingleSelection);
+            store.Close();
 
             if (signingCert.Count == 0)
             {
@@ -233,6 +236,7 @@ namespace MedicalExamJournal.CryptoDll
                 {
                     Console.WriteLine(e.InnerException.ToString());
                 }
+                throw;
             }
         }
 
@@ -298,12 +302,13 @@ namespace MedicalExamJournal.CryptoDll
         }
 
         /// <summary>
-        /// Results go only to the console. Nothing is returned or thrown for a bad signature.
+        /// Results go only to the console. Nothing is returned or thrown for a bad signature. The
+        /// document is opened read-only and shared for reading; a missing file throws.
         /// </summary>
         public void CheckSign(String filename)
         {
             //Получаем пакет
-            using (Package package = System.IO.Packaging.Package.Open(filename))
+            using (Package package = System.IO.Packaging.Package.Open(filename, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read))
             {
                 //Создаем объект-проверщик
                 PackageDigitalSignatureManager sigManager = new PackageDigitalSignatureManager(package);

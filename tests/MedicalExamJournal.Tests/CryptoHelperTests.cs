@@ -121,6 +121,16 @@ namespace MedicalExamJournal.Tests
         }
 
         [Fact]
+        public void CheckingAMissingDocumentThrowsAndCreatesNoFile()
+        {
+            var path = Path.Combine(folder, "missing.docx");
+
+            // The exception differs between .NET (FileNotFoundException) and Mono (ArgumentException).
+            Assert.ThrowsAny<Exception>(() => new CryptoHelper().CheckSign(path));
+            Assert.False(File.Exists(path));
+        }
+
+        [Fact]
         public void CertificateWithoutItsPrivateKeyIsRefused()
         {
             AddCertificate(withPrivateKey: false);
