@@ -137,7 +137,7 @@ namespace MedicalExamJournal.CryptoDll
                 //Request the Sign Info
                 var credentialString = cert.SubjectName.Name;
 
-                if (credentialString == null || cert.SubjectName.Name == null)
+                if (credentialString == null)
                 {
                     errorMessage = "Не найдена информация о владельце сертификата";
                     return false;
@@ -161,8 +161,6 @@ namespace MedicalExamJournal.CryptoDll
         /// <param name="filename">Имя файла документа который следует подписать</param>
         public bool SignDoc(String filename)
         {
-            string fileName = filename;
-
             // Unlike the two lookups above, this method has no catch, so failures opening the
             // store or the file, or signing it, reach the caller.
             X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
@@ -182,12 +180,12 @@ namespace MedicalExamJournal.CryptoDll
             // Package.Open(path) opens the file read-write with no sharing, so the document must
             // be writable and not open elsewhere. The signature part is written when the package
             // is disposed.
-            using (Package package = Package.Open(fileName))
+            using (Package package = Package.Open(filename))
             {
                 SignAllParts(package, cert);
             }
 
-            Console.WriteLine("Документ {0} успешно подписан на ключе {1}.", fileName, cert.Subject);
+            Console.WriteLine("Документ {0} успешно подписан на ключе {1}.", filename, cert.Subject);
             return true;
         }
 
@@ -201,13 +199,13 @@ namespace MedicalExamJournal.CryptoDll
         {
             //get a list of all the signable items
             List<Uri> PartstobeSigned = new List<Uri>();
-            List<PackageRelationshipSelector> SignableReleationships = new List<PackageRelationshipSelector>();
+            List<PackageRelationshipSelector> SignableRelationships = new List<PackageRelationshipSelector>();
 
             // Only relationships of the officeDocument type from the package root start the walk.
             // Parts outside that tree are not signed.
             foreach (PackageRelationship relationship in package.GetRelationshipsByType(RT_OfficeDocument))
             {
-                CreateListOfSignableItems(relationship, PartstobeSigned, SignableReleationships);
+                CreateListOfSignableItems(relationship, PartstobeSigned, SignableRelationships);
             }
 
             PackageDigitalSignatureManager dsm = new PackageDigitalSignatureManager(package);
@@ -223,7 +221,7 @@ namespace MedicalExamJournal.CryptoDll
                 Reference officeObjectReference = new Reference("#" + OfficeObjectID);
                 dsm.Sign(PartstobeSigned,
                     certificate,
-                    SignableReleationships,
+                    SignableRelationships,
                     SignatureID,
                     new DataObject[] { officeObject },
                     new Reference[] { officeObjectReference }
@@ -266,10 +264,10 @@ namespace MedicalExamJournal.CryptoDll
         /// </summary>
         /// <param name="relationship"></param>
         /// <param name="PartstobeSigned"></param>
-        /// <param name="SignableReleationships"></param>
+        /// <param name="SignableRelationships"></param>
         private static void CreateListOfSignableItems(PackageRelationship relationship,
             List<Uri> PartstobeSigned,
-            List<PackageRelationshipSelector> SignableReleationships)
+            List<PackageRelationshipSelector> SignableRelationships)
         {
             //Add this relationship to the signable list
             PackageRelationshipSelector relationshipSelector =
@@ -277,25 +275,25 @@ namespace MedicalExamJournal.CryptoDll
 
             // A selector is added for every relationship, external ones included. Only internal
             // targets add parts.
-            SignableReleationships.Add(relationshipSelector);
+            SignableRelationships.Add(relationshipSelector);
 
-            //we should sign the relationship source
+            //we should sign the relationship target
             if (relationship.TargetMode == TargetMode.Internal)
             {
                 // The part fetched here is the relationship's target, resolved against its source
                 // URI. GetPart throws if that part is absent.
-                PackagePart sourcePart = relationship.Package.GetPart
+                PackagePart targetPart = relationship.Package.GetPart
                     (PackUriHelper.ResolvePartUri(relationship.SourceUri, relationship.TargetUri));
 
                 // This check makes each part get walked once. It keeps cycles in the relationship
                 // graph from recursing forever, and each part's relationships are added only once.
-                if (!PartstobeSigned.Contains(sourcePart.Uri))
+                if (!PartstobeSigned.Contains(targetPart.Uri))
                 {
-                    PartstobeSigned.Add(sourcePart.Uri);
+                    PartstobeSigned.Add(targetPart.Uri);
 
-                    foreach (PackageRelationship childRelationship in sourcePart.GetRelationships())
+                    foreach (PackageRelationship childRelationship in targetPart.GetRelationships())
                     {
-                        CreateListOfSignableItems(childRelationship, PartstobeSigned, SignableReleationships);
+                        CreateListOfSignableItems(childRelationship, PartstobeSigned, SignableRelationships);
                     }
                 }
             }

@@ -93,7 +93,7 @@ namespace MedicalExamJournal.CryptoDll
                             // With three or more words, for example "A B C", Firstname is "A" and
                             // the rest, "B C", becomes Patronymic. With one word, Patronymic is
                             // empty.
-                            Firstname = Firstname = arrayOfNameParts[0].Trim();
+                            Firstname = arrayOfNameParts[0].Trim();
                             Patronymic = string.Empty;
                             for (int i = 1; i < arrayOfNameParts.Count(); i++)
                             {
