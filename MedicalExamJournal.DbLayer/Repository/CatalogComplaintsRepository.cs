@@ -32,13 +32,13 @@ namespace MedicalExamJournal.DbLayer.Repository
             {
                 return null;
             }
-            var list = new CatalogComplaintsDTO()
+            var complaint = new CatalogComplaintsDTO()
             {
                 Id = r.Id,
                 Description = r.Description,
                 Deleted = r.Deleted
             };
-            return list;
+            return complaint;
         }
 
         public void Create(CatalogComplaintsDTO _catalogComplaints)

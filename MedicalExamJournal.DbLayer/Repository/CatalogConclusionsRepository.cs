@@ -168,10 +168,10 @@ namespace MedicalExamJournal.DbLayer.Repository
             // Matching is a case-insensitive substring test on both Description and Name, after
             // trimming the filter. An empty filter field therefore matches every row. Both filter
             // fields must be non-null.
-            var outset = query.Where(x => x.Description.ToUpper().Contains(catalogConclusions.Description.Trim().ToUpper())).Where(x => x.Name.ToUpper().Contains(catalogConclusions.Name.Trim().ToUpper()));
+            var matches = query.Where(x => x.Description.ToUpper().Contains(catalogConclusions.Description.Trim().ToUpper())).Where(x => x.Name.ToUpper().Contains(catalogConclusions.Name.Trim().ToUpper()));
             // This count uses the same filters as GetPartOfDataFiltered, so it gives the total for
             // paging through those results.
-            count = outset.Count();
+            count = matches.Count();
 
             return count;
         }
@@ -190,9 +190,9 @@ namespace MedicalExamJournal.DbLayer.Repository
                 .Where(x => x.Name.ToUpper().Contains(catalogConclusions.Name.Trim().ToUpper())).Skip(skip).Take(limit);
 
             // The page DTOs leave Deleted at its default. Every returned row is live anyway.
-            var lcc = partOfItems.Select(x => new CatalogConclusionsDTO { Id = x.Id, Description = x.Description, Name = x.Name }).ToList();
+            var page = partOfItems.Select(x => new CatalogConclusionsDTO { Id = x.Id, Description = x.Description, Name = x.Name }).ToList();
 
-            return lcc;
+            return page;
         }
     }
 }

@@ -144,11 +144,11 @@ namespace MedicalExamJournal.DbLayer.Repository
             // live rows.
             IEnumerable<CatalogPAV> query = Set<CatalogPAV>().Where(x => x.Deleted == false);
 
-            var outset = query.Where(x => x.Description.ToUpper().Contains(filterUpper));
+            var matches = query.Where(x => x.Description.ToUpper().Contains(filterUpper));
 
             // This total uses the same filter as GetPartOfDataFiltered, so the two agree for
             // paging.
-            var count = outset.Count();
+            var count = matches.Count();
 
             return count;
         }
@@ -169,9 +169,9 @@ namespace MedicalExamJournal.DbLayer.Repository
                 .Where(x => x.Description.ToUpper().Contains(filterUpper)).Skip(skip).Take(limit);
 
             // Deleted is not mapped and stays at its default. All rows on the page are live.
-            var lcc = partOfItems.Select(x => new CatalogPAVDTO() { Id = x.Id, Description = x.Description }).ToList();
+            var page = partOfItems.Select(x => new CatalogPAVDTO() { Id = x.Id, Description = x.Description }).ToList();
 
-            return lcc;
+            return page;
         }
     }
 }

@@ -109,11 +109,11 @@ namespace MedicalExamJournal.DbLayer.Repository
             // live rows.
             IEnumerable<CatalogStandardSigns> query = Set<CatalogStandardSigns>().Where(x => x.Deleted == false);
 
-            var outset = query.Where(x => x.Description.ToUpper().Contains(filterUpper));
+            var matches = query.Where(x => x.Description.ToUpper().Contains(filterUpper));
 
             // This count uses the same filter as GetPartOfDataFiltered, so it is the total for
             // that paging.
-            var count = outset.Count();
+            var count = matches.Count();
 
             return count;
         }
@@ -134,9 +134,9 @@ namespace MedicalExamJournal.DbLayer.Repository
                 .Where(x => x.Description.ToUpper().Contains(filterUpper)).Skip(skip).Take(limit);
 
             // Deleted is left at its default in the page DTOs. Only live rows reach this point.
-            var lcss = partOfItems.Select(x => new CatalogStandardSignsDTO() { Id = x.Id, Description = x.Description }).ToList();
+            var page = partOfItems.Select(x => new CatalogStandardSignsDTO() { Id = x.Id, Description = x.Description }).ToList();
 
-            return lcss;
+            return page;
         }
 
         /// <summary>
@@ -147,14 +147,14 @@ namespace MedicalExamJournal.DbLayer.Repository
         {
             // Unlike the other reads in this class, this one has no Deleted filter, so
             // soft-deleted signs are included with Deleted set to true.
-            var catalogStandardSings = Set<CatalogStandardSigns>().Select(t => new CatalogStandardSignsDTO
+            var catalogStandardSigns = Set<CatalogStandardSigns>().Select(t => new CatalogStandardSignsDTO
             {
                 Id = t.Id,
                 Deleted = t.Deleted,
                 Description = t.Description
             }).ToList();
 
-            return catalogStandardSings;
+            return catalogStandardSigns;
         }
 
         /// <summary>
@@ -173,14 +173,14 @@ namespace MedicalExamJournal.DbLayer.Repository
                 return null;
             }
 
-            var catalogStandardSings = new CatalogStandardSignsDTO()
+            var catalogStandardSigns = new CatalogStandardSignsDTO()
             {
                 Id = catalogStandardSignsFromDb.Id,
                 Description = catalogStandardSignsFromDb.Description,
                 Deleted = catalogStandardSignsFromDb.Deleted
             };
 
-            return catalogStandardSings;
+            return catalogStandardSigns;
         }
     }
 }

@@ -204,11 +204,11 @@ namespace MedicalExamJournal.DbLayer.Repository
         public int GetCountFiltered(string filter )
         {
             string filterUpper = filter.Trim().ToUpper();
-            var countAll = Set<ClientOrganizations>().OrderBy(t => t.Name).Where(x => x.Deleted == false).ToList();
+            var activeClients = Set<ClientOrganizations>().OrderBy(t => t.Name).Where(x => x.Deleted == false).ToList();
 
             // A row whose Name is null would throw here.
-            var countFiltered = countAll.Where(x => x.Name.ToUpper().Contains(filterUpper)).ToList();
-            var count = countFiltered.Count();
+            var filteredClients = activeClients.Where(x => x.Name.ToUpper().Contains(filterUpper)).ToList();
+            var count = filteredClients.Count();
             return count;
         }
         /// <summary>
@@ -219,11 +219,11 @@ namespace MedicalExamJournal.DbLayer.Repository
         {
             string filterUpper = filter.Trim().ToUpper();
 
-            var allCountByActiveSorted = Set<ClientOrganizations>().OrderBy(x => x.Name).AsEnumerable().Where(x => x.Deleted == false);
+            var activeSorted = Set<ClientOrganizations>().OrderBy(x => x.Name).AsEnumerable().Where(x => x.Deleted == false);
 
-            var countFiltered = allCountByActiveSorted.Where(x => x.Name.ToUpper().Contains(filterUpper));
-            var countSkipped = countFiltered.Skip(skip);
-            var countTaken = countSkipped.Take(limit).Select(x => new ClientOrganizationsDTO()
+            var filteredClients = activeSorted.Where(x => x.Name.ToUpper().Contains(filterUpper));
+            var skippedClients = filteredClients.Skip(skip);
+            var page = skippedClients.Take(limit).Select(x => new ClientOrganizationsDTO()
             {
                 Id = x.Id,
                 Title = x.Name,
@@ -236,7 +236,7 @@ namespace MedicalExamJournal.DbLayer.Repository
                 Web = x.Web,
                 Contacts = x.Contacts
             }).ToList();
-            return countTaken;
+            return page;
         }
 
         /// <summary>

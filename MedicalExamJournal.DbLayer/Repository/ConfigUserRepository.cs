@@ -84,8 +84,8 @@ namespace MedicalExamJournal.DbLayer.Repository
             var result = Set<Users>().Where(x => x.Deleted == false).ToList();
             // IdMainOrganization is compared with Equals on the loaded rows, so the organization
             // filter runs in memory after all non-deleted users are read.
-            var func = result.Where(user => user.IdMainOrganization.Equals(Id) && !user.Deleted);
-            return func.Select(x => new UsersDTO()
+            var organizationUsers = result.Where(user => user.IdMainOrganization.Equals(Id) && !user.Deleted);
+            return organizationUsers.Select(x => new UsersDTO()
             {
                 Id = x.Id,
                 LastName = x.LastName,
@@ -237,10 +237,10 @@ namespace MedicalExamJournal.DbLayer.Repository
             // Examination records are loaded whether or not they are already deleted, and all of
             // them are marked deleted; the user and its records are saved in one SaveChanges.
             var result = Set<Inspection>().Where(x => x.IdUsers == user.Id).ToList();
-            foreach (var manual in result)
+            foreach (var inspection in result)
             {
-                manual.Deleted = true;
-                _unitOfWork.RegisterChanged<Inspection>(manual);
+                inspection.Deleted = true;
+                _unitOfWork.RegisterChanged<Inspection>(inspection);
             }
             _unitOfWork.RegisterChanged<Users>(user);
             _unitOfWork.SaveChanges();

@@ -76,14 +76,14 @@ namespace MedicalExamJournal.DbLayer.Repository
         /// </summary>
         public IEnumerable<EmployeesDTO> GetEmployeesByOrganizationId(long Id)
         {
-            var queryy = this.Set<Employees>()
+            var liveEmployees = this.Set<Employees>()
                 .Where(x => x.Deleted == false)
                 .OrderBy(x => x.LastName)
                 .ThenBy(x => x.FirstName)
                 .ThenBy(x => x.Patronymic)
                 .ToList();
 
-            var query = queryy
+            var query = liveEmployees
                 .Where(employee => employee.IdClientOrganizations.Equals(Id));
 
             return query
@@ -309,13 +309,13 @@ namespace MedicalExamJournal.DbLayer.Repository
                 .AsEnumerable()
                 .Where(x => x.Deleted == false);
 
-            var query1 = query.Where(x => (x.LastName + " " + x.FirstName + " " + x.Patronymic)
+            var page = query.Where(x => (x.LastName + " " + x.FirstName + " " + x.Patronymic)
                 .ToUpper().Contains(filter.Filter.ToUpper().Trim()))
                 .Where(x => x.IdClientOrganizations == filter.IdConfigurationClientOrganizations)
                 .Skip(skip)
                 .Take(limit);
 
-            var result = query1.Select(employeeInfo => new EmployeesDTO
+            var result = page.Select(employeeInfo => new EmployeesDTO
             {
                 Id = employeeInfo.Id,
                 LastName = employeeInfo.LastName,
@@ -363,19 +363,19 @@ namespace MedicalExamJournal.DbLayer.Repository
         public List<EmployeesDTO> GetEmployeesByOrganizationIdFiltered(long Id, string filter)
         {
             var filterUpper = filter.Trim().ToUpper();
-            IEnumerable<Employees> queryy = this.Set<Employees>()
+            IEnumerable<Employees> liveEmployees = this.Set<Employees>()
                 .OrderBy(x => x.LastName)
                 .ThenBy(x => x.FirstName)
                 .ThenBy(x => x.Patronymic)
                 .Where(x => x.Deleted == false);
 
-            // Typing queryy as IEnumerable makes this Where and everything after it run in memory. The
+            // Typing liveEmployees as IEnumerable makes this Where and everything after it run in memory. The
             // database sends all live employees, sorted, and the name and organization filters are
             // applied here.
-            IEnumerable<Employees> query22 = queryy.Where(x => (x.LastName + " " + x.FirstName + " " + x.Patronymic).ToUpper()
+            IEnumerable<Employees> nameMatches = liveEmployees.Where(x => (x.LastName + " " + x.FirstName + " " + x.Patronymic).ToUpper()
                 .Contains(filterUpper));
 
-            var query = query22.Where(employee => employee.IdClientOrganizations.Equals(Id));
+            var query = nameMatches.Where(employee => employee.IdClientOrganizations.Equals(Id));
 
             return query
             .Select(clientInfo => new EmployeesDTO

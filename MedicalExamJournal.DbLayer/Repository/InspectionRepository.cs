@@ -334,19 +334,19 @@ namespace MedicalExamJournal.DbLayer.Repository
 
 				result.EmployeeCategories = (inspection.Employees.EmployeeCategories == null) ? "" : inspection.Employees.EmployeeCategories.Description;
 
-				string pressureLower = "-";
+				string pressureUpper = "-";
 				if (inspection.Employees.PressureUpper != null)
 				{
-					pressureLower = inspection.Employees.PressureUpper.ToString();
+					pressureUpper = inspection.Employees.PressureUpper.ToString();
 				}
-				string pressureUpper = "-";
+				string pressureLower = "-";
 				if (inspection.Employees.PressureLower != null)
 				{
-					pressureUpper = inspection.Employees.PressureLower.ToString();
+					pressureLower = inspection.Employees.PressureLower.ToString();
 				}
 				// The employee's normal pressure is shown as upper/lower. A missing part becomes
 				// "-", for example "120/-".
-				result.EmployeeNormalPressure = pressureLower + "/" + pressureUpper;
+				result.EmployeeNormalPressure = pressureUpper + "/" + pressureLower;
 
 				string pulse = "-";
 				if (inspection.Employees.Pulse != null)

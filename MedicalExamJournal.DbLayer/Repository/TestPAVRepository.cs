@@ -69,8 +69,8 @@ namespace MedicalExamJournal.DbLayer.Repository
             testPAV.Deleted = true;
 
             // Inspections are flagged regardless of their own Deleted state; rows with a null
-            // IdTestPav are excluded before the cast.
-            List<Inspection> Inspections = Set<Inspection>().Where(x => x.IdTestPav != null && (long)x.IdTestPav == testPAV.Id).ToList();
+            // IdTestPav are excluded.
+            List<Inspection> Inspections = Set<Inspection>().Where(x => x.IdTestPav != null && x.IdTestPav == testPAV.Id).ToList();
             foreach (var item in Inspections)
             {
                 item.Deleted = true;
@@ -113,26 +113,26 @@ namespace MedicalExamJournal.DbLayer.Repository
             // Every filter field must be non-null, since Trim is called on each; an empty filter
             // string matches every value. Matching is case-insensitive substring, and the date is
             // compared as its default string form.
-            IEnumerable<TestPav> lstPerm = testPAVs.Where(x => x.IdTypeTools == testPAV.IdTypeTool).
+            IEnumerable<TestPav> matches = testPAVs.Where(x => x.IdTypeTools == testPAV.IdTypeTool).
              Where(x => x.Brand.ToUpper().Contains(testPAV.Brand.Trim().ToUpper())).
              Where(x => x.ConcetrationActive.ToUpper().Contains(testPAV.ConcetrationActive.Trim().ToUpper())).
              Where(x => Convert.ToString(x.ExpirationDate).ToUpper().Contains(testPAV.ExpirationDateString.Trim().ToUpper()));
             // Must apply the same filters as GetPartOfDataFiltered so the count agrees with the
             // pages.
-            count = lstPerm.Count();
+            count = matches.Count();
             return count;
         }
         public List<TestPAVDTO> GetPartOfDataFiltered(int skip, int limit, TestPAVDTO testPAV)
         {
             // Sorting by Id before filtering and paging keeps the filtered pages in a fixed order.
             IEnumerable<TestPav> result = Set<TestPav>().OrderBy(c => c.Id);
-            IEnumerable<TestPav> queryablepagedResultToSkip = result.Where(x => x.Deleted == false).Where(x => x.IdTypeTools == testPAV.IdTypeTool).
+            IEnumerable<TestPav> page = result.Where(x => x.Deleted == false).Where(x => x.IdTypeTools == testPAV.IdTypeTool).
                  Where(x => x.Brand.ToUpper().Contains(testPAV.Brand.Trim().ToUpper())).
                  Where(x => x.ConcetrationActive.ToUpper().Contains(testPAV.ConcetrationActive.Trim().ToUpper())).
                  Where(x => Convert.ToString(x.ExpirationDate).ToUpper().Contains(testPAV.ExpirationDateString.Trim().ToUpper())).
                  Skip(skip).Take(limit);
 
-            return queryablepagedResultToSkip.Select(x => new TestPAVDTO()
+            return page.Select(x => new TestPAVDTO()
             {
                 Id = x.Id,
                 Brand = x.Brand,

@@ -81,13 +81,13 @@ namespace MedicalExamJournal.DbLayer.Repository
             IEnumerable<Tools> tools = Set<Tools>().Where(x => x.Deleted == false);
             // Case-insensitive substring match; an empty field matches all, and TermTest is
             // compared as its default string form.
-            IEnumerable<Tools> lstPerm = tools.Where(x => x.Brand.ToUpper().Contains(tool.Brand.Trim().ToUpper())).
+            IEnumerable<Tools> matches = tools.Where(x => x.Brand.ToUpper().Contains(tool.Brand.Trim().ToUpper())).
                 Where(x => x.Model.ToUpper().Contains(tool.Model.Trim().ToUpper())).
                 Where(x => x.SerialNumber.ToUpper().Contains(tool.SerialNumber.Trim().ToUpper())).
                 Where(x => Convert.ToString(x.TermTest).ToUpper().Contains(tool.TermTestString.Trim().ToUpper()))
                 .Where(x => x.IdTypeTools == tool.IdTypeTools);
             // Keep these filters in step with GetPartOfDataFiltered so paging totals match.
-            count = lstPerm.Count();
+            count = matches.Count();
             return count;
         }
         public List<ToolsDTO> GetPartOfDataFiltered(int skip, int limit, string filter, ToolsDTO tool)
@@ -96,7 +96,7 @@ namespace MedicalExamJournal.DbLayer.Repository
             filter = filter.Trim().ToUpper();
             // Ordering by Id before filtering and paging keeps pages stable between calls.
             IEnumerable<Tools> result = Set<Tools>().OrderBy(c => c.Id);
-            IEnumerable<Tools> queryablepagedResultToSkip = result.Where(x => x.Deleted == false).Where(x => x.IdTypeTools == tool.IdTypeTools).
+            IEnumerable<Tools> page = result.Where(x => x.Deleted == false).Where(x => x.IdTypeTools == tool.IdTypeTools).
                 Where(x => x.Brand.ToUpper().Contains(tool.Brand.Trim().ToUpper())).
                 Where(x => x.Model.ToUpper().Contains(tool.Model.Trim().ToUpper())).
                 Where(x => x.SerialNumber.ToUpper().Contains(tool.SerialNumber.Trim().ToUpper())).
@@ -104,7 +104,7 @@ namespace MedicalExamJournal.DbLayer.Repository
                 Skip(skip).Take(limit);
 
             // Deleted is left at its default in the DTO; only live rows reach this point.
-            return queryablepagedResultToSkip.Select(x => new ToolsDTO()
+            return page.Select(x => new ToolsDTO()
             {
                 Id = x.Id,
                 Brand = x.Brand,

@@ -101,10 +101,10 @@ namespace MedicalExamJournal.DbLayer.Repository
         {
             // Neither the reagent nor its type is filtered by Deleted here, so a deleted type can
             // come back with Deleted set to true. An unknown reagent id gives null.
-            var testPAVs = Set<TestPav>().Where(t => t.Id == testPAVId).FirstOrDefault();
-            if (testPAVs == null) return null;
+            var testPAV = Set<TestPav>().Where(t => t.Id == testPAVId).FirstOrDefault();
+            if (testPAV == null) return null;
 
-            var typeTool = Set<TypeTools>().Where(t => t.Id == testPAVs.IdTypeTools).FirstOrDefault();
+            var typeTool = Set<TypeTools>().Where(t => t.Id == testPAV.IdTypeTools).FirstOrDefault();
 
             return new TypeToolsDTO
             {
@@ -203,11 +203,11 @@ namespace MedicalExamJournal.DbLayer.Repository
                 var tests = Set<TestPav>().Where(x => x.IdTypeTools == typeToolToDelete.Id).Select(x => x.Id).ToList();
                 // Inspections without a reagent are skipped by the null check, which also keeps
                 // the long cast from throwing.
-                var inspection = Set<Inspection>().Where(x => x.IdTestPav != null && tests.Contains((long)x.IdTestPav)).ToList();
-                foreach (var inspect in inspection)
+                var inspections = Set<Inspection>().Where(x => x.IdTestPav != null && tests.Contains((long)x.IdTestPav)).ToList();
+                foreach (var inspection in inspections)
                 {
-                    inspect.Deleted = true;
-                    _unitOfWork.RegisterChanged(inspect);
+                    inspection.Deleted = true;
+                    _unitOfWork.RegisterChanged(inspection);
                 }
             }
             _unitOfWork.RegisterChanged(typeToolToDelete);

@@ -43,20 +43,20 @@ namespace MedicalExamJournal.DbLayer.Repository
         /// </summary>
         public UserCredentialsDTO GetById(long Id)
         {
-            var testPAV = new UserCredentialsDTO();
+            var userCredentialsDTO = new UserCredentialsDTO();
             var returnedUserCredential = Set<UserCredentials>().Where(t => t.Deleted == false).FirstOrDefault(x => x.Id == Id);
 
             if (returnedUserCredential == null) { return null; }
 
-            testPAV.Id = returnedUserCredential.Id;
-            testPAV.Login = returnedUserCredential.Login;
-            testPAV.Salt = returnedUserCredential.Salt;
-            testPAV.Hash = returnedUserCredential.Hash;
-            testPAV.Iterations = returnedUserCredential.Iterations;
-            testPAV.Thumbprint = returnedUserCredential.Thumbprint;
-            testPAV.Deleted = returnedUserCredential.Deleted;
+            userCredentialsDTO.Id = returnedUserCredential.Id;
+            userCredentialsDTO.Login = returnedUserCredential.Login;
+            userCredentialsDTO.Salt = returnedUserCredential.Salt;
+            userCredentialsDTO.Hash = returnedUserCredential.Hash;
+            userCredentialsDTO.Iterations = returnedUserCredential.Iterations;
+            userCredentialsDTO.Thumbprint = returnedUserCredential.Thumbprint;
+            userCredentialsDTO.Deleted = returnedUserCredential.Deleted;
 
-            return testPAV;
+            return userCredentialsDTO;
         }
 
 
@@ -65,20 +65,20 @@ namespace MedicalExamJournal.DbLayer.Repository
         /// </summary>
         public UserCredentialsDTO GetByLogin(string login)
         {
-            var tool = new UserCredentialsDTO();
+            var userCredentialsDTO = new UserCredentialsDTO();
             var returnedRecord = Set<UserCredentials>().Where(t => t.Deleted == false).FirstOrDefault(x => x.Login == login);
 
             if (returnedRecord == null) { return null; }
             
-            tool.Id              = returnedRecord.Id;
-            tool.Login           = returnedRecord.Login;
-            tool.Salt            = returnedRecord.Salt;
-            tool.Hash            = returnedRecord.Hash;
-            tool.Iterations      = returnedRecord.Iterations;
-            tool.Thumbprint      = returnedRecord.Thumbprint;
-            tool.Deleted         = returnedRecord.Deleted;
+            userCredentialsDTO.Id              = returnedRecord.Id;
+            userCredentialsDTO.Login           = returnedRecord.Login;
+            userCredentialsDTO.Salt            = returnedRecord.Salt;
+            userCredentialsDTO.Hash            = returnedRecord.Hash;
+            userCredentialsDTO.Iterations      = returnedRecord.Iterations;
+            userCredentialsDTO.Thumbprint      = returnedRecord.Thumbprint;
+            userCredentialsDTO.Deleted         = returnedRecord.Deleted;
 
-            return tool;
+            return userCredentialsDTO;
         }
 
         /// <summary>
@@ -109,20 +109,20 @@ namespace MedicalExamJournal.DbLayer.Repository
         /// </summary>
         public void Update(UserCredentialsDTO userCredentials)
         {
-            var testPAV = Set<UserCredentials>().Where(t => t.Deleted == false).FirstOrDefault(x => x.Id == userCredentials.Id);
-            if (testPAV == null)
+            var storedUserCredentials = Set<UserCredentials>().Where(t => t.Deleted == false).FirstOrDefault(x => x.Id == userCredentials.Id);
+            if (storedUserCredentials == null)
             {
                 return;
             }
-            testPAV.Id = userCredentials.Id;
-            testPAV.Login = userCredentials.Login;
-            testPAV.Salt = userCredentials.Salt;
-            testPAV.Hash = userCredentials.Hash;
-            testPAV.Iterations = userCredentials.Iterations;
-            testPAV.Thumbprint = userCredentials.Thumbprint;
-            testPAV.Deleted = userCredentials.Deleted;
+            storedUserCredentials.Id = userCredentials.Id;
+            storedUserCredentials.Login = userCredentials.Login;
+            storedUserCredentials.Salt = userCredentials.Salt;
+            storedUserCredentials.Hash = userCredentials.Hash;
+            storedUserCredentials.Iterations = userCredentials.Iterations;
+            storedUserCredentials.Thumbprint = userCredentials.Thumbprint;
+            storedUserCredentials.Deleted = userCredentials.Deleted;
 
-            _unitOfWork.RegisterChanged(testPAV);
+            _unitOfWork.RegisterChanged(storedUserCredentials);
             _unitOfWork.SaveChanges();
         }
 
