@@ -63,12 +63,10 @@ namespace MedicalExamJournal.DomainLayer.Organization
       }
       else
       {
-        Color color = Colors.White;
         try
         {
           // A bad string throws here and is swallowed, falling back to white.
-          color = (Color)ColorConverter.ConvertFromString(predefinedName);
-          return color;          
+          return (Color)ColorConverter.ConvertFromString(predefinedName);
         }
         catch (Exception)
         {
