@@ -98,13 +98,13 @@ namespace MedicalExamJournal.DbLayer.Repository
         /// </summary>
         public IEnumerable<EmployeeCategoriesDTO> GetAllFiltered(string filter)
         {
-            var listEmployee =  this.Set<EmployeeCategories>()
+            var categories =  this.Set<EmployeeCategories>()
                 .Where(x => x.Deleted == false)
                 .ToList();
 
             var UpperFilter = filter.ToUpper();
 
-            var Filtered = listEmployee.Where(x => x.Description != null && x.Description.ToUpper().Contains(UpperFilter));
+            var Filtered = categories.Where(x => x.Description != null && x.Description.ToUpper().Contains(UpperFilter));
 
             return  Filtered
                 .Select(x => new EmployeeCategoriesDTO

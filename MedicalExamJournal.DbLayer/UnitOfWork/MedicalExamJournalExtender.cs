@@ -65,16 +65,16 @@ namespace MedicalExamJournal.DbLayer.UnitOfWork
         /// </summary>
         public void AttachObjectInState<T>(T item, EntityState state) where T : class
         {
-            var context = Entry(item);
+            var entry = Entry(item);
 
-            if (context == null)
+            if (entry == null)
             {
                 Set<T>().Attach(item);
-                context = Entry(item);
+                entry = Entry(item);
             }
 
-            if (context.State != state)
-                context.State = state;
+            if (entry.State != state)
+                entry.State = state;
         }
     }
 }
