@@ -69,8 +69,8 @@ namespace MedicalExamJournal.DbLayer.Repository
             testPAV.Deleted = true;
 
             // Inspections are flagged regardless of their own Deleted state; rows with a null
-            // IdTestPav are excluded.
-            List<Inspection> Inspections = Set<Inspection>().Where(x => x.IdTestPav != null && x.IdTestPav == testPAV.Id).ToList();
+            // IdTestPav never match.
+            List<Inspection> Inspections = Set<Inspection>().Where(x => x.IdTestPav == testPAV.Id).ToList();
             foreach (var item in Inspections)
             {
                 item.Deleted = true;
